@@ -1,0 +1,11 @@
+namespace BelleRia.Classes
+{
+    /// <summary>
+    /// Version and build numbers are returned as text.
+    /// </summary>
+    public interface IAppVersionAndBuild
+    {
+        string GetVersionNumber();
+        string GetBuildNumber();
+    }
+}
