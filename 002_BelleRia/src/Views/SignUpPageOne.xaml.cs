@@ -71,7 +71,7 @@ namespace BelleRia.Views
             switch (response)
             {
                 case "SUCCESS":
-                    await Navigation.PushAsync(new TermsPage(initialLoading: true));
+                    await Navigation.PushAsync(new TermsPage(displayAgreeButton: true));
                     Navigation.RemovePage(this);
                     break;
                 case "EMAIL_IN_USE":

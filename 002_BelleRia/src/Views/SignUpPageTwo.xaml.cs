@@ -30,7 +30,7 @@ namespace BelleRia.Views
         
         private string endpoint_staging = "https://api.staging.example/api/v1/app_customers";
         
-        private string endpoint = "https://api.example/api/v1/app_customers";
+        private string endpoint = System.Environment.GetEnvironmentVariable("BELLERIA_CUSTOMER_API_URL") ?? "https://api.example/api/v1/app_customers";
         
         private string api_name = "Access-Token";
         

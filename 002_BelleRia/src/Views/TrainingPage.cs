@@ -124,7 +124,7 @@ namespace BelleRia.Views
             // Guests may play only row 0, matching the rows locked when the list was loaded.
             if (!Preferences.Get("LoggedIn", false) && e.ItemIndex > 0)
             {
-                await DisplayAlert(Resources.VideoLockedHeading, Resources.VideoLockedBody, Resources.OK);
+                await DisplayAlert(Properties.Resources.VideoLockedHeading, Properties.Resources.VideoLockedBody, Properties.Resources.OK);
                 return;
             }
 
