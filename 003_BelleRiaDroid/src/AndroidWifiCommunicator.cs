@@ -7,6 +7,7 @@ using Android.Content;
 using Android.Net.Wifi;
 using Android.App;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BelleRia.Droid.AndroidWifiCommunicator))]
 namespace BelleRia.Droid
 {
 
@@ -16,7 +17,7 @@ namespace BelleRia.Droid
 /// </summary>
 public class AndroidWifiCommunicator : IWifiCommunicator 
 {
-    private const string IP = "192.168.4.255";
+    private static readonly string IP = Environment.GetEnvironmentVariable("BELLERIA_MACHINE_ADDRESS") ?? "192.168.4.255";
     private const int PORT = 25020;
 
     /// <summary>

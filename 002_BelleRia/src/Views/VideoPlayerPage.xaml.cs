@@ -194,7 +194,7 @@ namespace BelleRia.Views
                         if (hasStarted)
                         {
                             hasStarted = false;
-                            App.wifiCommunicator.SetRunning(false); 
+                            App.wifiCommunicator?.SetRunning(false);
                         }
                     }
 
@@ -203,7 +203,7 @@ namespace BelleRia.Views
                         if (!hasStarted)
                         {
                             hasStarted = true;
-                            App.wifiCommunicator.SetRunning(true);
+                            App.wifiCommunicator?.SetRunning(true);
                         }
                     }
 
