@@ -182,7 +182,10 @@ namespace Xamarin.Forms.Platform.Android
             return NameOf(e) == text || (e as Button)?.Text == text || FileOf((e as ImageButton)?.Source) == text;
         }
 
-        /// <summary>The pages on screen: the top modal page or the main page, then each container's current page.</summary>
+        /// <summary>
+        /// The pages on screen: the top modal page or the main page, then each container's
+        /// current page; a navigation page shows the top of its stack, as its renderer does.
+        /// </summary>
         static List<Page> ShownPages()
         {
             var pages = new List<Page>();
@@ -193,7 +196,7 @@ namespace Xamarin.Forms.Platform.Android
             while (page != null)
             {
                 pages.Add(page);
-                page = (page as IPageContainer<Page>)?.CurrentPage;
+                page = page is NavigationPage nav ? nav.Navigation.NavigationStack.LastOrDefault() : (page as IPageContainer<Page>)?.CurrentPage;
             }
             return pages;
         }
