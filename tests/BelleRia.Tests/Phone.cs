@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BelleRia.Tests
+{
+    /// <summary>
+    /// Runs the app as the start command does: the backend stand-in, optionally the machine
+    /// stand-in, and the phone reading a script of text-screen commands. Each run has its own
+    /// preferences file, and the backend lives until Dispose.
+    /// </summary>
+    public sealed class Phone : IDisposable
+    {
+        static readonly string Root = FindRoot();
+        readonly Process backend;
+        readonly StringBuilder backendOutput = new StringBuilder();
+        readonly int port = FreePort();
+        readonly string preferences = Path.GetTempFileName();
+        static readonly HttpClient http = new HttpClient();
+
+        public Phone()
+        {
+            File.Delete(preferences);
+            backend = Start("stubs/Backend/bin/Debug/net10.0/Backend.dll", backendOutput, port.ToString());
+            WaitFor(backendOutput, "listening");
+        }
+
+        public string BackendOutput { get { lock (backendOutput) return backendOutput.ToString(); } }
+
+        /// <summary>Runs the phone on the script and returns what its screen printed.</summary>
+        public string Run(params string[] commands)
+        {
+            var output = new StringBuilder();
+            Process phone = Start("stubs/Phone/bin/Debug/net10.0/Phone.dll", output);
+            foreach (string command in commands)
+                phone.StandardInput.WriteLine(command);
+            phone.StandardInput.WriteLine("quit");
+            Assert.True(phone.WaitForExit(120000), "the phone did not quit");
+            phone.WaitForExit();
+            return output.ToString();
+        }
+
+        /// <summary>An ordinary call of the sign-in service, as the app's sign-up makes.</summary>
+        public void CreateAccount(string email, string password)
+        {
+            Post("/v1/accounts:signUp?key=test", "{\"email\":\"" + email + "\",\"password\":\"" + password + "\"}");
+        }
+
+        /// <summary>An ordinary database write, as the seller's records of sold devices are kept.</summary>
+        public void Write(string path, string json)
+        {
+            var request = new HttpRequestMessage(HttpMethod.Put, "http://127.0.0.1:" + port + "/db/" + path + ".json") { Content = new StringContent(json) };
+            http.Send(request).EnsureSuccessStatusCode();
+        }
+
+        public string Read(string path)
+        {
+            return http.GetStringAsync("http://127.0.0.1:" + port + "/db/" + path + ".json").Result;
+        }
+
+        void Post(string path, string json)
+        {
+            http.PostAsync("http://127.0.0.1:" + port + path, new StringContent(json)).Result.EnsureSuccessStatusCode();
+        }
+
+        public static Process StartMachine(StringBuilder output)
+        {
+            Process machine = Launch("stubs/Machine/bin/Debug/net10.0/Machine.dll", output, "", null);
+            WaitFor(output, "listening");
+            return machine;
+        }
+
+        Process Start(string dll, StringBuilder output, string argument = "")
+        {
+            string backendUrl = "http://127.0.0.1:" + port;
+            return Launch(dll, output, argument, environment =>
+            {
+                environment["BELLERIA_PREFERENCES"] = preferences;
+                environment["BELLERIA_AUTH_URL"] = backendUrl + "/v1";
+                environment["BELLERIA_DATABASE_URL"] = backendUrl + "/db";
+                environment["BELLERIA_CUSTOMER_API_URL"] = backendUrl + "/api/v1/app_customers";
+                environment["BELLERIA_MAIL_API_URL"] = backendUrl + "/mail";
+                environment["BELLERIA_MACHINE_ADDRESS"] = "127.0.0.1";
+            });
+        }
+
+        static Process Launch(string dll, StringBuilder output, string argument, Action<IDictionary<string, string>> settings)
+        {
+            var info = new ProcessStartInfo("dotnet", Path.Combine(Root, dll) + " " + argument)
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                StandardOutputEncoding = Encoding.UTF8,
+            };
+            settings?.Invoke(info.Environment);
+            var process = new Process { StartInfo = info };
+            process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
+            process.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
+            process.Start();
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
+            return process;
+        }
+
+        /// <summary>What the screen printed after the first run of the command, up to the next command.</summary>
+        public static string After(string output, string command)
+        {
+            int start = output.IndexOf("> " + command + Environment.NewLine, StringComparison.Ordinal);
+            Assert.True(start >= 0, "the command \"" + command + "\" did not run: " + output);
+            int end = output.IndexOf(Environment.NewLine + "> ", start + 2, StringComparison.Ordinal);
+            return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
+        }
+
+        static void WaitFor(StringBuilder output, string text)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!output.ToString().Contains(text))
+            {
+                Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "no \"" + text + "\" in: " + output);
+                System.Threading.Thread.Sleep(50);
+            }
+        }
+
+        static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        static string FindRoot()
+        {
+            string dir = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "BelleRia.slnx")))
+                dir = Path.GetDirectoryName(dir);
+            return dir;
+        }
+
+        public void Dispose()
+        {
+            try { backend.Kill(); } catch (InvalidOperationException) { }
+            File.Delete(preferences);
+        }
+    }
+}
