@@ -420,6 +420,8 @@ namespace Xamarin.Forms.Platform.Android
                 WebNavigationResult result;
                 try
                 {
+                    // This phone has no network but its own loopback: another host fails as offline, without a request.
+                    if (!new Uri(url).IsLoopback) throw new HttpRequestException("offline");
                     using (HttpResponseMessage response = await http.GetAsync(url))
                         result = response.IsSuccessStatusCode ? WebNavigationResult.Success : WebNavigationResult.Failure;
                 }

@@ -34,6 +34,9 @@ namespace BelleRia.Tests
             WaitFor(backendOutput, "listening");
         }
 
+        /// <summary>The phone's language; one the app does not offer leaves the language unpicked.</summary>
+        public string Locale { get; set; } = "en";
+
         public string BackendOutput { get { lock (backendOutput) return backendOutput.ToString(); } }
 
         /// <summary>Runs the phone on the script and returns what its screen printed.</summary>
@@ -50,9 +53,24 @@ namespace BelleRia.Tests
         }
 
         /// <summary>An ordinary call of the sign-in service, as the app's sign-up makes.</summary>
-        public void CreateAccount(string email, string password)
+        public string CreateAccount(string email, string password)
         {
-            Post("/v1/accounts:signUp?key=test", "{\"email\":\"" + email + "\",\"password\":\"" + password + "\"}");
+            string reply = Post("/v1/accounts:signUp?key=test", "{\"email\":\"" + email + "\",\"password\":\"" + password + "\"}");
+            return (string)Newtonsoft.Json.Linq.JObject.Parse(reply)["localId"];
+        }
+
+        /// <summary>
+        /// An account whose device was sold and registered, with a profile, as sign-up leaves
+        /// it; returns the commands that log it in.
+        /// </summary>
+        public string[] Owner(string email = "owner@mail.com", string digicard = "11112222333344445555", string ppp = "7")
+        {
+            string uid = CreateAccount(email, "secret1");
+            Write("digicards/" + digicard, "{\"Slots\":1,\"Users\":[\"" + email + "\"]}");
+            Write("pppNumbers/" + ppp, "{\"Slots\":1,\"Users\":[\"" + email + "\"]}");
+            Write("users/" + uid, "{\"EmailAddress\":\"" + email + "\",\"UserName\":\"Owner\",\"Country\":2,\"PppNumber\":\"" + ppp + "\",\"DigicardNumber\":\"" + digicard
+                + "\",\"DateOfBirth\":\"1980-02-03T00:00:00\",\"Sex\":0,\"Height\":175,\"Weight\":70,\"UID\":\"" + uid + "\"}");
+            return new[] { "pick PickerLanguages English", "type EmailEntry " + email, "type PasswordEntry secret1", "tap loginButton", "wait 1" };
         }
 
         /// <summary>An ordinary database write, as the seller's records of sold devices are kept.</summary>
@@ -67,9 +85,11 @@ namespace BelleRia.Tests
             return http.GetStringAsync("http://127.0.0.1:" + port + "/db/" + path + ".json").Result;
         }
 
-        void Post(string path, string json)
+        string Post(string path, string json)
         {
-            http.PostAsync("http://127.0.0.1:" + port + path, new StringContent(json)).Result.EnsureSuccessStatusCode();
+            HttpResponseMessage reply = http.PostAsync("http://127.0.0.1:" + port + path, new StringContent(json)).Result;
+            reply.EnsureSuccessStatusCode();
+            return reply.Content.ReadAsStringAsync().Result;
         }
 
         public static Process StartMachine(StringBuilder output)
@@ -90,6 +110,7 @@ namespace BelleRia.Tests
                 environment["BELLERIA_CUSTOMER_API_URL"] = backendUrl + "/api/v1/app_customers";
                 environment["BELLERIA_MAIL_API_URL"] = backendUrl + "/mail";
                 environment["BELLERIA_MACHINE_ADDRESS"] = "127.0.0.1";
+                environment["BELLERIA_LOCALE"] = Locale;
             });
         }
 
@@ -112,12 +133,16 @@ namespace BelleRia.Tests
             return process;
         }
 
-        /// <summary>What the screen printed after the first run of the command, up to the next command.</summary>
+        /// <summary>
+        /// What was printed from the first run of the command through the command after it,
+        /// so that the alert of a tap that follows typing is found after the typing.
+        /// </summary>
         public static string After(string output, string command)
         {
             int start = output.IndexOf("> " + command + Environment.NewLine, StringComparison.Ordinal);
             Assert.True(start >= 0, "the command \"" + command + "\" did not run: " + output);
-            int end = output.IndexOf(Environment.NewLine + "> ", start + 2, StringComparison.Ordinal);
+            int next = output.IndexOf(Environment.NewLine + "> ", start + 2, StringComparison.Ordinal);
+            int end = next < 0 ? -1 : output.IndexOf(Environment.NewLine + "> ", next + 2, StringComparison.Ordinal);
             return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
         }
 
