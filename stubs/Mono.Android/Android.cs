@@ -185,9 +185,7 @@ namespace Android.Content
             {
                 if (!providers.TryGetValue(authority, out ContentProvider provider))
                 {
-                    Type type = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
-                        .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
-                        .FirstOrDefault(t => t.GetCustomAttribute<ContentProviderAttribute>()?.Authorities.Contains(authority) == true)
+                    Type type = Android.Runtime.AppTypes.Find(t => t.GetCustomAttribute<ContentProviderAttribute>()?.Authorities.Contains(authority) == true)
                         ?? throw new FileNotFoundException("No content provider for " + authority);
                     provider = (ContentProvider)Activator.CreateInstance(type);
                     provider.Context = Android.App.Application.Context;

@@ -204,29 +204,10 @@ namespace Java.Interop
             if (handle != IntPtr.Zero) GCHandle.FromIntPtr(handle).Free();
         }
 
-        /// <summary>
-        /// Finds the replacement of a Java class among the loaded assemblies, then among those
-        /// beside the app, as a class path would.
-        /// </summary>
         internal static Type FindClass(string jniName)
         {
-            Type found = Search(AppDomain.CurrentDomain.GetAssemblies(), jniName);
-            if (found == null)
-            {
-                foreach (string file in System.IO.Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
-                {
-                    try { Assembly.LoadFrom(file); } catch (BadImageFormatException) { }
-                }
-                found = Search(AppDomain.CurrentDomain.GetAssemblies(), jniName);
-            }
-            return found ?? throw new InvalidOperationException("java.lang.NoClassDefFoundError: " + jniName);
-        }
-
-        static Type Search(Assembly[] assemblies, string jniName)
-        {
-            return assemblies.Where(a => !a.IsDynamic)
-                .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
-                .FirstOrDefault(t => t.GetCustomAttribute<JavaClassAttribute>()?.JniName == jniName);
+            return Android.Runtime.AppTypes.Find(t => t.GetCustomAttribute<JavaClassAttribute>()?.JniName == jniName)
+                ?? throw new InvalidOperationException("java.lang.NoClassDefFoundError: " + jniName);
         }
 
         internal static T Find<T>(IEnumerable<T> members, string signature, string className) where T : MemberInfo
@@ -287,6 +268,34 @@ namespace Android.Runtime
         {
             string prefix = javaType + ":";
             return mappings.FirstOrDefault(m => m.StartsWith(prefix, StringComparison.Ordinal))?.Substring(prefix.Length);
+        }
+    }
+
+    /// <summary>
+    /// Finds a type among the loaded assemblies, then among those beside the app, as the
+    /// package's class path and manifest declarations would.
+    /// </summary>
+    public static class AppTypes
+    {
+        public static Type Find(Func<Type, bool> match)
+        {
+            Type found = Search(match);
+            if (found == null)
+            {
+                foreach (string file in System.IO.Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
+                {
+                    try { Assembly.LoadFrom(file); } catch (BadImageFormatException) { }
+                }
+                found = Search(match);
+            }
+            return found;
+        }
+
+        static Type Search(Func<Type, bool> match)
+        {
+            return AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
+                .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
+                .FirstOrDefault(match);
         }
     }
 
