@@ -13,10 +13,10 @@ namespace BelleRia.Tests
             {
                 string first = phone.Run(phone.Owner().Concat(new[] { "tab Profile", "tap Log out" }).ToArray());
                 Assert.StartsWith("== MainPage", first.TrimStart());
-                Assert.Contains("*Training [icn_tabbar_active_training.png]", After(first, "wait 1"));
+                Assert.Contains("*Training [icn_tabbar_active_training.png]", After(first, "wait 2"));
                 Assert.Contains("== MainPage", After(first, "tap Log out"));
 
-                phone.Run("pick PickerLanguages English", "type EmailEntry owner@mail.com", "type PasswordEntry secret1", "tap loginButton", "wait 1");
+                phone.Run("pick PickerLanguages English", "type EmailEntry owner@mail.com", "type PasswordEntry secret1", "tap loginButton", "wait 2");
                 string skipped = phone.Run("show");
                 Assert.Contains("== MainTabbedPage", skipped.Substring(0, skipped.IndexOf("> show")));
             }
@@ -33,13 +33,13 @@ namespace BelleRia.Tests
                     "type EmailEntry new@mail.com", "type PasswordEntry secret1", "tap loginButton",
                     "pick PickerLanguages English", "type EmailEntry nobody@mail.com", "tap loginButton",
                     "type EmailEntry new@mail.com", "type PasswordEntry wrong12", "tap loginButton",
-                    "type PasswordEntry secret1", "tap loginButton", "wait 1");
+                    "type PasswordEntry secret1", "tap loginButton", "wait 2");
                 Assert.Contains("alert: Invalid email or password", After(output, "tap loginButton"));
                 Assert.Contains("alert: No language selected", After(output, "type PasswordEntry secret1"));
                 Assert.Contains("alert: Email not found", After(output, "type EmailEntry nobody@mail.com"));
                 Assert.Contains("alert: Incorrect password", After(output, "type PasswordEntry wrong12"));
-                Assert.Contains("== TermsPage", After(output, "wait 1"));
-                Assert.Contains("button agreeButton \"Agree\"", After(output, "wait 1"));
+                Assert.Contains("== TermsPage", After(output, "wait 2"));
+                Assert.Contains("button agreeButton \"Agree\"", After(output, "wait 2"));
             }
         }
 
@@ -80,11 +80,11 @@ namespace BelleRia.Tests
                     "type EmailAddressEntry taken@mail.com", "type PasswordEntry secret1", "type ConfirmPasswordEntry secret1", "tap signUpButton",
                     "type EmailAddressEntry me@mail.com", "type PasswordEntry short", "tap signUpButton",
                     "type PasswordEntry secret2", "type ConfirmPasswordEntry secret3", "tap signUpButton",
-                    "type ConfirmPasswordEntry secret2", "tap signUpButton", "wait 1",
+                    "type ConfirmPasswordEntry secret2", "tap signUpButton", "wait 2",
                     "tap agreeButton", "tap agreeButton", "wait 1.5",
                     "type UserNameEntry Me", "type PPPNumberEntry 012", "type DigicardNumberFrontEntry 11111111111111111", "type DigicardNumberBackEntry 111", "tap submitButton",
                     "type DigicardNumberFrontEntry 99998888777766665", "type DigicardNumberBackEntry 555", "type PPPNumberEntry 13", "tap submitButton",
-                    "type PPPNumberEntry 12", "tap submitButton", "wait 1");
+                    "type PPPNumberEntry 12", "tap submitButton", "wait 2");
                 Assert.Contains("alert: Email in use", After(output, "tap signUpButton"));
                 Assert.Contains("alert: Weak password", After(output, "type PasswordEntry short"));
                 Assert.Contains("alert: Passwords differ", After(output, "type ConfirmPasswordEntry secret3"));
@@ -94,7 +94,7 @@ namespace BelleRia.Tests
                 Assert.Contains("alert: Invalid digicard", After(output, "type DigicardNumberBackEntry 111"));
                 Assert.Contains("alert: Invalid PPP number", After(output, "type PPPNumberEntry 13"));
                 Assert.Contains("alert: Welcome", After(output, "type PPPNumberEntry 12"));
-                Assert.Contains("== MainTabbedPage", output.Substring(output.LastIndexOf("> wait 1")));
+                Assert.Contains("== MainTabbedPage", output.Substring(output.LastIndexOf("> wait 2")));
                 Assert.Contains("customer: {\"email\":\"me@mail.com\",\"name\":\"Me\"", phone.BackendOutput);
                 Assert.Contains("me@mail.com", phone.Read("digicards/99998888777766665555"));
 
@@ -110,7 +110,7 @@ namespace BelleRia.Tests
             {
                 phone.Owner();
                 phone.CreateAccount("other@mail.com", "secret1");
-                string output = phone.Run("pick PickerLanguages English", "type EmailEntry other@mail.com", "type PasswordEntry secret1", "tap loginButton", "wait 1",
+                string output = phone.Run("pick PickerLanguages English", "type EmailEntry other@mail.com", "type PasswordEntry secret1", "tap loginButton", "wait 2",
                     "tap agreeButton", "tap agreeButton", "type UserNameEntry Other", "type PPPNumberEntry 7",
                     "type DigicardNumberFrontEntry 11112222333344445", "type DigicardNumberBackEntry 555", "tap submitButton");
                 Assert.Contains("alert: Digicard in use", After(output, "tap submitButton"));

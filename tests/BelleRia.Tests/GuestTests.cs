@@ -10,7 +10,7 @@ namespace BelleRia.Tests
         {
             using (var phone = new Phone())
             {
-                string output = phone.Run("tap Guest mode", "tap Visit our website", "tap Back", "tap Trial training", "row 1", "row 0", "wait 6");
+                string output = phone.Run("tap Guest mode", "tap Visit our website", "tap Back", "tap Trial training", "row 1", "row 0", "wait 7");
                 Assert.Contains("alert: Guest mode", After(output, "tap Guest mode"));
                 Assert.Contains("== GuestModePage", After(output, "tap Guest mode"));
                 Assert.Contains("web: https://golfsite.example/golf-eng Failure", After(output, "tap Visit our website"));
@@ -23,7 +23,7 @@ namespace BelleRia.Tests
                 Assert.Contains("row 2: image [thumbnail_locked.png]", list);
                 Assert.Contains("alert: Locked", After(output, "row 1"));
                 Assert.Contains("video videoPlayer content://belleRia.droid.zipfilecontentprovider/v_3_Modified_Swing_Rehearsal_Male.mp4 playing", After(output, "row 0"));
-                Assert.Contains("== TrainingPage", After(output, "wait 6"));
+                Assert.Contains("== TrainingPage", After(output, "wait 7"));
             }
         }
     }

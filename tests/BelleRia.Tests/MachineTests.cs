@@ -1,11 +1,11 @@
 using System;
 using System.Diagnostics;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using BelleRia.Classes;
 using Xunit;
 using static BelleRia.Tests.Phone;
 
@@ -53,52 +53,45 @@ namespace BelleRia.Tests
         [Fact]
         public void CommunicatorFindsTheMachineAndSendsCheckedControlDatagrams()
         {
-            Environment.SetEnvironmentVariable("BELLERIA_MACHINE_ADDRESS", "127.0.0.1");
+            var datagrams = new List<(DateTime time, byte[] data)>();
+            using (var phone = new Phone())
             using (var peer = new UdpClient(new IPEndPoint(IPAddress.Loopback, 25020)))
             {
-                peer.Client.ReceiveTimeout = 5000;
-                IWifiCommunicator communicator = new BelleRia.Droid.AndroidWifiCommunicator();
-                var from = new IPEndPoint(IPAddress.Any, 0);
-                byte[] request = peer.Receive(ref from);
-                Assert.Equal(26, request.Length);
-                Assert.False(communicator.IsConnected());
+                var machine = new Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                        {
+                            var from = new IPEndPoint(IPAddress.Any, 0);
+                            byte[] d = peer.Receive(ref from);
+                            lock (datagrams) datagrams.Add((DateTime.UtcNow, d));
+                            if (d.Length == 26 && d[19] == 254)
+                            {
+                                d[20] = 9;
+                                peer.Send(d, d.Length, from);
+                            }
+                        }
+                    }
+                    catch (ObjectDisposedException) { }
+                    catch (SocketException) { }
+                }) { IsBackground = true };
+                machine.Start();
 
-                byte[] reply = (byte[])request.Clone();
-                reply[20] = 9;
-                peer.Send(reply, reply.Length, from);
-                var clock = Stopwatch.StartNew();
-                while (!communicator.IsConnected() && clock.Elapsed < TimeSpan.FromSeconds(5))
-                    Thread.Sleep(20);
-                Assert.True(communicator.IsConnected());
+                phone.Run(phone.Owner().Concat(new[] { "tab Remote", "slide timeSlider 6", "tap btn_player_start_normal.png", "wait 1",
+                    "tap btn_settings_low_high_low_active_high_deactive.png", "wait 1", "tap btn_player_stop_normal.png", "wait 2.5" }).ToArray());
 
-                communicator.SetValues(true, 1, 35, 125);
-                byte[] first = ReceiveControl(peer);
-                Assert.Equal(new byte[] { 0, 0, 0, 35, 0 }, first.Skip(20).Take(5).ToArray());
-                Assert.InRange(first[25], 4, 5); // 125 s left, counted down from 60 on this machine's address
+                List<(DateTime time, byte[] data)> control;
+                lock (datagrams) control = datagrams.Where(d => d.data.Length == 29).ToList();
+                Assert.True(datagrams.Count(d => d.data.Length == 26) >= 1);
+                byte[] first = control.First().data;
+                Assert.Equal(new byte[] { 0, 0, 1, 30, 0 }, first.Skip(20).Take(5).ToArray());
+                Assert.InRange(first[25], 58, 60); // 120 s counted down from 60 on this machine's address
                 Assert.Equal(9, first[27]);
-                byte checksum = 0;
-                for (int i = 19; i <= 27; i++) checksum ^= first[i];
-                Assert.Equal(checksum, first[28]);
-
-                communicator.SetAmplitude(0);
-                Assert.Equal(1, ReceiveControl(peer)[22]);
-                byte[] next = ReceiveControl(peer);
-                Assert.Equal(1, next[20]);
-
-                communicator.StopCommunicationThread();
-                Thread.Sleep(1000);
-                peer.Client.ReceiveTimeout = 1500;
-                while (peer.Available > 0) peer.Receive(ref from);
-                Assert.Throws<SocketException>(() => peer.Receive(ref from));
+                Assert.All(control, d => Assert.Equal(d.data.Skip(19).Take(9).Aggregate((a, b) => (byte)(a ^ b)), d.data[28]));
+                Assert.Contains(control, d => d.data[20] == 1 && d.data[22] == 0);
+                Assert.True(DateTime.UtcNow - control.Last().time > TimeSpan.FromSeconds(1.5), "datagrams went on after stop");
             }
-        }
-
-        static byte[] ReceiveControl(UdpClient peer)
-        {
-            var from = new IPEndPoint(IPAddress.Any, 0);
-            byte[] datagram;
-            do datagram = peer.Receive(ref from); while (datagram.Length != 29);
-            return datagram;
         }
     }
 }

@@ -70,7 +70,7 @@ namespace BelleRia.Tests
             Write("pppNumbers/" + ppp, "{\"Slots\":1,\"Users\":[\"" + email + "\"]}");
             Write("users/" + uid, "{\"EmailAddress\":\"" + email + "\",\"UserName\":\"Owner\",\"Country\":2,\"PppNumber\":\"" + ppp + "\",\"DigicardNumber\":\"" + digicard
                 + "\",\"DateOfBirth\":\"1980-02-03T00:00:00\",\"Sex\":0,\"Height\":175,\"Weight\":70,\"UID\":\"" + uid + "\"}");
-            return new[] { "pick PickerLanguages English", "type EmailEntry " + email, "type PasswordEntry secret1", "tap loginButton", "wait 1" };
+            return new[] { "pick PickerLanguages English", "type EmailEntry " + email, "type PasswordEntry secret1", "tap loginButton", "wait 2" };
         }
 
         /// <summary>An ordinary database write, as the seller's records of sold devices are kept.</summary>

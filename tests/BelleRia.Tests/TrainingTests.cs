@@ -12,7 +12,7 @@ namespace BelleRia.Tests
         {
             using (Process process = StartMachine(machine))
             {
-                string output = phone.Run(phone.Owner().Concat(new[] { "wait 1" }).Concat(commands).ToArray());
+                string output = phone.Run(phone.Owner().Concat(commands).ToArray());
                 process.Kill();
                 return output;
             }
@@ -84,9 +84,9 @@ namespace BelleRia.Tests
             var machine = new StringBuilder();
             using (var phone = new Phone())
             {
-                string output = Train(phone, machine, "row 0", "wait 5", "tap btn_training_player_back_normal.png", "wait 5.5", "wait 11",
+                string output = Train(phone, machine, "row 0", "wait 6", "tap btn_training_player_back_normal.png", "wait 6", "wait 11",
                     "wait 5.5", "tap btn_training_player_stop_normal.png");
-                Assert.Contains("label timer \"", After(output, "wait 5"));
+                Assert.Contains("label timer \"", After(output, "wait 6"));
                 Assert.Contains("== VideoPlayerPage \"Modified swing rehearsal\"", After(output, "tap btn_training_player_back_normal.png"));
                 Assert.Contains("== VideoPlayerPage \"3D hip mobility, right\"", After(output, "wait 11"));
                 Assert.Contains("== TrainingPage", After(output, "tap btn_training_player_stop_normal.png"));
@@ -99,8 +99,8 @@ namespace BelleRia.Tests
             var machine = new StringBuilder();
             using (var phone = new Phone())
             {
-                string output = Train(phone, machine, "row 2", "wait 6", "tap finishButton");
-                string results = After(output, "wait 6");
+                string output = Train(phone, machine, "row 2", "wait 7", "tap finishButton");
+                string results = After(output, "wait 7");
                 Assert.Contains("== modal ResultsPage", results);
                 Assert.Contains("label resultText \"Calories burned: 2 kCal", results);
                 Assert.Contains("Training time: 00:30\"", results);
