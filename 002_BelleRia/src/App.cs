@@ -24,7 +24,6 @@ namespace BelleRia
         public void LogOut()
         {
             Preferences.Set("LoggedIn", false);
-            Preferences.Remove("Password");
             firebaseHelper.SignOut();
 
             MainPage = new NavigationPage(new Views.MainPage());

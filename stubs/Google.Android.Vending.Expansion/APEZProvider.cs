@@ -60,7 +60,7 @@ namespace Google.Android.Vending.Expansion.ZipFile
                 {
                     ZipArchiveEntry entry = zip.GetEntry(entryName);
                     if (entry != null)
-                        return new AssetFileDescriptor(() => Open(zipFile, entryName), entry.Length);
+                        return new AssetFileDescriptor(() => Open(zipFile, entryName));
                 }
             }
             throw new FileNotFoundException("No expansion file entry " + entryName);

@@ -24,7 +24,6 @@ namespace Android.App
     public sealed class ActivityAttribute : Attribute
     {
         public string Label { get; set; }
-        public string Icon { get; set; }
         public string Theme { get; set; }
         public bool MainLauncher { get; set; }
         public bool NoHistory { get; set; }
@@ -43,11 +42,8 @@ namespace Android.App
             Finish();
         }
 
-        public bool IsFinishing { get; private set; }
-
         public virtual void Finish()
         {
-            IsFinishing = true;
             Launcher.Finished(this);
         }
 
@@ -86,7 +82,6 @@ namespace Android.App
         /// <summary>Where the stand-in reports what a phone would show or do (orientation, the text screen).</summary>
         public static Action<string> Log = Console.WriteLine;
 
-        public static event Action<Activity> ActivityStarted;
         public static event Action AllFinished;
 
         public static Activity Current => backStack.LastOrDefault();
@@ -107,7 +102,6 @@ namespace Android.App
             activity.Create(null);
             if (previous != null && previous.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true)
                 backStack.Remove(previous);
-            ActivityStarted?.Invoke(activity);
         }
 
         internal static void Finished(Activity activity)
@@ -200,20 +194,18 @@ namespace Android.Content
 
 namespace Android.Content.PM
 {
-    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, Sensor = 4, FullSensor = 10, SensorPortrait = 7 }
+    public enum ScreenOrientation { Unspecified = -1, Portrait = 1, FullSensor = 10 }
 
     [Flags]
-    public enum ConfigChanges { Orientation = 128, ScreenSize = 1024, UiMode = 512, ScreenLayout = 256, SmallestScreenSize = 2048 }
+    public enum ConfigChanges { Orientation = 128, ScreenSize = 1024 }
 
     [Flags]
-    public enum PackageInfoFlags { None = 0, MetaData = 128 }
+    public enum PackageInfoFlags { None = 0 }
 
     public class PackageInfo : Java.Lang.Object
     {
-        public string PackageName { get; internal set; }
         public string VersionName { get; internal set; }
         public int VersionCode { get; internal set; }
-        public long LongVersionCode => VersionCode;
     }
 
     /// <summary>Answers from the app's AndroidManifest.xml, next to the app.</summary>
@@ -231,7 +223,6 @@ namespace Android.Content.PM
                 throw new InvalidOperationException("android.content.pm.PackageManager.NameNotFoundException: " + packageName);
             return new PackageInfo
             {
-                PackageName = packageName,
                 VersionName = (string)root.Attribute(android + "versionName"),
                 VersionCode = (int)root.Attribute(android + "versionCode")
             };
@@ -245,9 +236,8 @@ namespace Android.Content.Res
     {
         readonly Func<Stream> open;
 
-        public AssetFileDescriptor(Func<Stream> open, long length) { this.open = open; Length = length; }
+        public AssetFileDescriptor(Func<Stream> open) { this.open = open; }
 
-        public long Length { get; }
         public Stream CreateInputStream() => open();
     }
 }
@@ -261,7 +251,6 @@ namespace Android.Net
         public static Uri Parse(string uriString) => new Uri(uriString);
 
         public string Text { get; }
-        public string Scheme => Text.Substring(0, Math.Max(0, Text.IndexOf(':')));
 
         /// <summary>Case kept as written: Android compares authorities exactly.</summary>
         public string Authority => AfterScheme.Split('/')[0];
@@ -279,13 +268,11 @@ namespace Android.Net.Wifi
     {
         public MulticastLock CreateMulticastLock(string tag) => new MulticastLock(tag);
 
+        /// <summary>Lets broadcast replies in; the stand-in's network always does.</summary>
         public class MulticastLock : Java.Lang.Object
         {
-            internal MulticastLock(string tag) { Tag = tag; }
-            public string Tag { get; }
-            public bool IsHeld { get; private set; }
-            public void Acquire() { IsHeld = true; }
-            public void Release() { IsHeld = false; }
+            internal MulticastLock(string tag) { }
+            public void Acquire() { }
         }
     }
 }
@@ -294,7 +281,6 @@ namespace Android.Database
 {
     public interface ICursor : IDisposable
     {
-        int Count { get; }
     }
 }
 
@@ -302,8 +288,6 @@ namespace Android.Provider
 {
     public static class OpenableColumns
     {
-        public const string DisplayName = "_display_name";
-        public const string Size = "_size";
     }
 }
 

@@ -90,19 +90,16 @@ namespace Java.Interop
     {
         [FieldOffset(0)] bool z;
         [FieldOffset(0)] int i;
-        [FieldOffset(0)] long j;
         [FieldOffset(0)] IntPtr l;
 
         public JniArgumentValue(bool value) : this() { z = value; }
         public JniArgumentValue(int value) : this() { i = value; }
-        public JniArgumentValue(long value) : this() { j = value; }
         public JniArgumentValue(IntPtr value) : this() { l = value; }
 
         internal object As(Type type)
         {
             if (type == typeof(bool)) return z;
             if (type == typeof(int)) return i;
-            if (type == typeof(long)) return j;
             return JniRuntime.Resolve(l);
         }
     }

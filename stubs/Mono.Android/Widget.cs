@@ -30,7 +30,6 @@ namespace Android.Widget
         public VideoView(Android.Content.Context context) : base(context) { }
 
         public event EventHandler Prepared;
-        public event EventHandler Completion;
 
         public Android.Net.Uri VideoUri { get; private set; }
 
@@ -93,7 +92,6 @@ namespace Android.Widget
                 played.Reset();
                 completed = true;
             }
-            looper.Post(_ => Completion?.Invoke(this, EventArgs.Empty), null);
         }
 
         /// <summary>Reads the duration from the movie header box (moov/mvhd).</summary>

@@ -41,10 +41,6 @@ namespace Xamarin.Essentials
             }
         }
 
-        public static bool ContainsKey(string key) { lock (sync) return Load().ContainsKey(key); }
-        public static void Remove(string key) => Write(key, null);
-        public static void Clear() { lock (sync) File.Delete(FilePath); }
-
         public static string Get(string key, string defaultValue) => Read(key, defaultValue, v => v);
         public static bool Get(string key, bool defaultValue) => Read(key, defaultValue, bool.Parse);
         public static int Get(string key, int defaultValue) => Read(key, defaultValue, v => int.Parse(v, CultureInfo.InvariantCulture));

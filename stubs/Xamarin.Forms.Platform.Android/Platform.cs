@@ -52,9 +52,6 @@ namespace Xamarin.Forms.Platform.Android
 {
     public class FormsAppCompatActivity : global::Android.App.Activity
     {
-        public int TabLayoutResource { get; set; }
-        public int ToolbarResource { get; set; }
-
         protected void LoadApplication(Application application)
         {
             Application.SetCurrentApplication(application);

@@ -37,7 +37,6 @@ namespace BelleRia.Classes
 
         public class FirebaseAuthLink
         {
-            public string IdToken { get; set; }
             public FirebaseUser User { get; set; }
         }
 
@@ -92,7 +91,6 @@ namespace BelleRia.Classes
                 {
                     auth = new FirebaseAuthLink
                     {
-                        IdToken = (string)response["idToken"],
                         User = new FirebaseUser { LocalId = (string)response["localId"], Email = (string)response["email"] }
                     };
                     return "SUCCESS";
