@@ -80,7 +80,7 @@ namespace BelleRia.Tests
                     using (Stream video = descriptor.CreateInputStream())
                     {
                         var header = new byte[8];
-                        video.Read(header, 0, 8);
+                        video.ReadExactly(header);
                         Assert.Equal("ftyp", System.Text.Encoding.ASCII.GetString(header, 4, 4));
                     }
                 }
