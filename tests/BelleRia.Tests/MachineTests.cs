@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
@@ -18,11 +17,10 @@ namespace BelleRia.Tests
         {
             var machine = new StringBuilder();
             using (var phone = new Phone())
-            using (Process process = StartMachine(machine))
             {
+                phone.StartMachine(machine);
                 string output = phone.Run(phone.Owner().Concat(new[] { "wait 1", "tab Remote", "slide freqSlider 36.7", "slide timeSlider 34", "slide timeSlider 1",
                     "tap btn_player_start_normal.png", "tap btn_settings_low_high_low_active_high_deactive.png", "slide freqSlider 40", "wait 1", "tap btn_player_stop_normal.png", "wait 2.5" }).ToArray());
-                process.Kill();
                 Assert.Contains("*Remote [icn_tabbar_active_remoteconrtrol.png]", After(output, "tab Remote"));
                 Assert.Contains("label frequencyLabel \"Frequency: 36 Hz\"", After(output, "slide freqSlider 36.7"));
                 Assert.Contains("label timeLabel \"Time: 9m0s\"", After(output, "slide timeSlider 34"));

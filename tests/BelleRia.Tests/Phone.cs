@@ -22,6 +22,7 @@ namespace BelleRia.Tests
     {
         static readonly string Root = FindRoot();
         readonly Process backend;
+        Process machine;
         readonly StringBuilder backendOutput = new StringBuilder();
         readonly int port = FreePort();
         readonly string preferences = Path.GetTempFileName();
@@ -92,11 +93,11 @@ namespace BelleRia.Tests
             return reply.Content.ReadAsStringAsync().Result;
         }
 
-        public static Process StartMachine(StringBuilder output)
+        /// <summary>Starts the machine stand-in, which runs until Dispose.</summary>
+        public void StartMachine(StringBuilder output)
         {
-            Process machine = Launch("stubs/Machine/bin/Debug/net10.0/Machine.dll", output, "", null);
+            machine = Launch("stubs/Machine/bin/Debug/net10.0/Machine.dll", output, "", null);
             WaitFor(output, "listening");
-            return machine;
         }
 
         Process Start(string dll, StringBuilder output, string argument = "")
@@ -175,7 +176,10 @@ namespace BelleRia.Tests
 
         public void Dispose()
         {
-            try { backend.Kill(); } catch (InvalidOperationException) { }
+            foreach (Process process in new[] { backend, machine }.Where(p => p != null))
+            {
+                try { process.Kill(); } catch (InvalidOperationException) { }
+            }
             File.Delete(preferences);
         }
     }

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.Linq;
 using System.Text;
 using Xunit;
@@ -10,12 +9,8 @@ namespace BelleRia.Tests
     {
         static string Train(Phone phone, StringBuilder machine, params string[] commands)
         {
-            using (Process process = StartMachine(machine))
-            {
-                string output = phone.Run(phone.Owner().Concat(commands).ToArray());
-                process.Kill();
-                return output;
-            }
+            phone.StartMachine(machine);
+            return phone.Run(phone.Owner().Concat(commands).ToArray());
         }
 
         [Fact]
