@@ -117,7 +117,8 @@ namespace Xamarin.Forms.Platform.Android
                         if (target is Button button) button.SendClicked(); else ((ImageButton)target).SendClicked();
                         break;
                     case "type":
-                        Find<Entry>(name).Text = value;
+                        Entry typed = Find<Entry>(name);
+                        typed.Text = typed.IsEnabled ? value : throw new ArgumentException("entry " + name + " is disabled");
                         break;
                     case "unfocus":
                         Entry entry = Find<Entry>(name);

@@ -104,15 +104,21 @@ namespace BelleRia.Tests
         }
 
         [Fact]
-        public void DigicardOfAnotherAccountIsInUse()
+        public void StepTwoFillsInTheRegisteredNumbersAndRefusesAnotherAccountsDigicard()
         {
             using (var phone = new Phone())
             {
                 phone.Owner();
                 phone.CreateAccount("other@mail.com", "secret1");
+                phone.Write("digicards/22223333444455556666", "{\"Slots\":1,\"Users\":[\"other@mail.com\"]}");
+                phone.Write("pppNumbers/8", "{\"Slots\":1,\"Users\":[\"other@mail.com\"]}");
                 string output = phone.Run("pick PickerLanguages English", "type EmailEntry other@mail.com", "type PasswordEntry secret1", "tap loginButton", "wait 2",
                     "tap agreeButton", "tap agreeButton", "type UserNameEntry Other", "type PPPNumberEntry 7",
                     "type DigicardNumberFrontEntry 11112222333344445", "type DigicardNumberBackEntry 555", "tap submitButton");
+                string stepTwo = After(output, "tap agreeButton");
+                Assert.Contains("entry DigicardNumberFrontEntry \"22223333444455556\"", stepTwo);
+                Assert.Contains("entry DigicardNumberBackEntry \"666\"", stepTwo);
+                Assert.Contains("entry PPPNumberEntry \"8\"", stepTwo);
                 Assert.Contains("alert: Digicard in use", After(output, "tap submitButton"));
             }
         }
