@@ -93,6 +93,7 @@ namespace Xamarin.Forms.Platform.Android
     public interface IVisualElementRenderer : IDisposable
     {
         VisualElement Element { get; }
+        global::Android.Views.View View { get; }
         void SetElement(VisualElement element);
     }
 
@@ -105,6 +106,7 @@ namespace Xamarin.Forms.Platform.Android
         public TView Element { get; private set; }
         public TNativeView Control { get; private set; }
         VisualElement IVisualElementRenderer.Element => Element;
+        global::Android.Views.View IVisualElementRenderer.View => Control;
 
         public void SetElement(VisualElement element)
         {

@@ -29,7 +29,7 @@ namespace Xamarin.Forms.Platform.Android
         static readonly ConditionalWeakTable<Element, IVisualElementRenderer> renderers = new ConditionalWeakTable<Element, IVisualElementRenderer>();
         static readonly ConditionalWeakTable<WebView, WebViewLoader> webViews = new ConditionalWeakTable<WebView, WebViewLoader>();
         static List<Page> shown = new List<Page>();
-        static readonly List<(Page page, List<IVisualElementRenderer> renderers)> rendered = new List<(Page, List<IVisualElementRenderer>)>();
+        static readonly Dictionary<Page, List<IVisualElementRenderer>> rendered = new Dictionary<Page, List<IVisualElementRenderer>>();
         static Application application;
         static readonly ManualResetEventSlim quit = new ManualResetEventSlim();
 
@@ -154,9 +154,8 @@ namespace Xamarin.Forms.Platform.Android
                         break;
                     case "pause":
                     case "play":
-                        IVisualElementRenderer player = Renderers().FirstOrDefault(r => r.GetType().GetProperty("Control")?.GetValue(r) is global::Android.Widget.VideoView)
+                        var video = Renderers().Select(r => r.View).OfType<global::Android.Widget.VideoView>().FirstOrDefault()
                             ?? throw new ArgumentException("no video");
-                        var video = (global::Android.Widget.VideoView)player.GetType().GetProperty("Control").GetValue(player);
                         if (verb == "pause") video.Pause(); else video.Start();
                         break;
                     default:
@@ -230,9 +229,9 @@ namespace Xamarin.Forms.Platform.Android
                         {
                             var renderer = (IVisualElementRenderer)Activator.CreateInstance(handler, Forms.Context);
                             renderers.Add(element, renderer);
-                            var entry = rendered.FirstOrDefault(r => r.page == leaf);
-                            if (entry.page == null) rendered.Add(entry = (leaf, new List<IVisualElementRenderer>()));
-                            entry.renderers.Add(renderer);
+                            if (!rendered.TryGetValue(leaf, out List<IVisualElementRenderer> onPage))
+                                rendered[leaf] = onPage = new List<IVisualElementRenderer>();
+                            onPage.Add(renderer);
                             renderer.SetElement((VisualElement)element);
                         }
                     }
@@ -240,10 +239,10 @@ namespace Xamarin.Forms.Platform.Android
             }
 
             // A page that has left every navigation and modal stack gives up its renderers.
-            foreach (var entry in rendered.Where(r => !InAnyStack(r.page)).ToList())
+            foreach (Page page in rendered.Keys.Where(p => !InAnyStack(p)).ToList())
             {
-                rendered.Remove(entry);
-                entry.renderers.ForEach(r => r.Dispose());
+                rendered[page].ForEach(r => r.Dispose());
+                rendered.Remove(page);
             }
         }
 
@@ -265,7 +264,7 @@ namespace Xamarin.Forms.Platform.Android
         static IEnumerable<IVisualElementRenderer> Renderers()
         {
             Page leaf = shown.LastOrDefault();
-            return rendered.Where(r => r.page == leaf).SelectMany(r => r.renderers);
+            return leaf != null && rendered.TryGetValue(leaf, out List<IVisualElementRenderer> onPage) ? onPage : Enumerable.Empty<IVisualElementRenderer>();
         }
 
         static IEnumerable<Element> Descendants(Element element)
@@ -359,7 +358,7 @@ namespace Xamarin.Forms.Platform.Android
         static string DescribeRendered(Element e, string n)
         {
             if (!renderers.TryGetValue(e, out IVisualElementRenderer renderer)) return null;
-            if (renderer.GetType().GetProperty("Control")?.GetValue(renderer) is global::Android.Widget.VideoView video)
+            if (renderer.View is global::Android.Widget.VideoView video)
                 return "video" + n + " " + video.VideoUri + " " + (video.IsPlaying ? "playing" : "paused") + " "
                     + (video.CurrentPosition / 1000.0).ToString("0.0", CultureInfo.InvariantCulture) + "s of " + (video.Duration / 1000.0).ToString("0.0", CultureInfo.InvariantCulture) + "s";
             return null;

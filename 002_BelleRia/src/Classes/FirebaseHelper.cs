@@ -26,6 +26,7 @@ namespace BelleRia.Classes
         const int MAX_USERS_PER_DEVICE = 3;
 
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        static readonly HttpMethod Patch = new HttpMethod("PATCH");
 
         public FirebaseAuthLink auth;
 
@@ -203,7 +204,7 @@ namespace BelleRia.Classes
         {
             if (!device.Users.Contains(email))
                 device.Users.Add(email);
-            await Send(new HttpMethod("PATCH"), path, new { device.Users });
+            await Send(Patch, path, new { device.Users });
         }
 
         /// <summary>
@@ -245,7 +246,7 @@ namespace BelleRia.Classes
         {
             try
             {
-                await Send(new HttpMethod("PATCH"), "users/" + info.UID, info);
+                await Send(Patch, "users/" + info.UID, info);
             }
             catch (Exception e)
             {
@@ -268,8 +269,8 @@ namespace BelleRia.Classes
                 if (ppp == null || ppp.Slots >= MAX_USERS_PER_DEVICE)
                     return "PPP_NUMBER_IN_USE";
 
-                await Send(new HttpMethod("PATCH"), "digicards/" + digicardNumber, new { Slots = digicard.Slots + 1 });
-                await Send(new HttpMethod("PATCH"), "pppNumbers/" + pppNumber, new { Slots = ppp.Slots + 1 });
+                await Send(Patch, "digicards/" + digicardNumber, new { Slots = digicard.Slots + 1 });
+                await Send(Patch, "pppNumbers/" + pppNumber, new { Slots = ppp.Slots + 1 });
                 return "SUCCESS";
             }
             catch (Exception e)
