@@ -31,6 +31,7 @@ public class AndroidWifiCommunicator : IWifiCommunicator
     private IPAddress remoteIP;
     private int remotePort;
     private bool sessionCancelled;
+    private int sessionNumber;
 
     private String pppNum;
     private int frequency;
@@ -90,10 +91,10 @@ public class AndroidWifiCommunicator : IWifiCommunicator
             udpClient.EnableBroadcast = true;
 
             wifiManager = (WifiManager) Android.App.Application.Context.GetSystemService(Context.WifiService);
-            if (wifiManager != null)
+            if (wifiManager != null && mLock == null)
             {
-                // Without a multicast lock some Android devices drop incoming broadcast replies; a
-                // new lock is created and acquired on every retry.
+                // Without a multicast lock some Android devices drop incoming broadcast replies; the
+                // lock is created and acquired on the first try and kept for the retries.
                 mLock = wifiManager.CreateMulticastLock("Log_Tag");
                 mLock.Acquire();
             }
@@ -130,8 +131,9 @@ public class AndroidWifiCommunicator : IWifiCommunicator
         {
             communicationThread = Task.Run(() =>
             {
-                // Raised during the first send so that a loop still running from an earlier start
-                // exits, then cleared before this loop begins.
+                // A loop still running from an earlier start sees a newer session number and exits
+                // after its current sleep; the flag is raised during the first send, then cleared.
+                int session = System.Threading.Interlocked.Increment(ref sessionNumber);
                 sessionCancelled = true;
                 IPEndPoint ep = new IPEndPoint(remoteIP, remotePort);
                 IPEndPoint ip_rep = new IPEndPoint(IPAddress.Any, 0);
@@ -157,9 +159,10 @@ public class AndroidWifiCommunicator : IWifiCommunicator
                     // About one update every 0.9 seconds; the loop ends on stop or when endTime
                     // passes.
                     System.Threading.Thread.Sleep(900);
-                } while (!sessionCancelled && Utils.CurrentTimeInSeconds() < endTime);
+                } while (!sessionCancelled && session == sessionNumber && Utils.CurrentTimeInSeconds() < endTime);
 
-                communicationThread = null;
+                if (session == sessionNumber)
+                    communicationThread = null;
 
             });
         } catch (Exception e) {

@@ -12,14 +12,13 @@ namespace Xamarin.Essentials
 {
     public static class Preferences
     {
-        static readonly object sync = new object();
+        internal static readonly object sync = new object();
 
-        static string FilePath => Environment.GetEnvironmentVariable("BELLERIA_PREFERENCES")
+        internal static string FilePath => Environment.GetEnvironmentVariable("BELLERIA_PREFERENCES")
             ?? Path.Combine(AppContext.BaseDirectory, "preferences.json");
 
-        static Dictionary<string, string> Load()
+        internal static Dictionary<string, string> Load(string path)
         {
-            string path = FilePath;
             return File.Exists(path)
                 ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(path)) ?? new Dictionary<string, string>()
                 : new Dictionary<string, string>();
@@ -28,16 +27,16 @@ namespace Xamarin.Essentials
         static T Read<T>(string key, T defaultValue, Func<string, T> parse)
         {
             lock (sync)
-                return Load().TryGetValue(key, out string value) ? parse(value) : defaultValue;
+                return Load(FilePath).TryGetValue(key, out string value) ? parse(value) : defaultValue;
         }
 
-        static void Write(string key, string value)
+        internal static void Write(string path, string key, string value)
         {
             lock (sync)
             {
-                Dictionary<string, string> all = Load();
+                Dictionary<string, string> all = Load(path);
                 if (value == null) all.Remove(key); else all[key] = value;
-                File.WriteAllText(FilePath, JsonConvert.SerializeObject(all, Formatting.Indented));
+                File.WriteAllText(path, JsonConvert.SerializeObject(all, Formatting.Indented));
             }
         }
 
@@ -46,10 +45,10 @@ namespace Xamarin.Essentials
         public static int Get(string key, int defaultValue) => Read(key, defaultValue, v => int.Parse(v, CultureInfo.InvariantCulture));
         public static DateTime Get(string key, DateTime defaultValue) => Read(key, defaultValue, v => DateTime.FromBinary(long.Parse(v, CultureInfo.InvariantCulture)));
 
-        public static void Set(string key, string value) => Write(key, value);
-        public static void Set(string key, bool value) => Write(key, value.ToString());
-        public static void Set(string key, int value) => Write(key, value.ToString(CultureInfo.InvariantCulture));
-        public static void Set(string key, DateTime value) => Write(key, value.ToBinary().ToString(CultureInfo.InvariantCulture));
+        public static void Set(string key, string value) => Write(FilePath, key, value);
+        public static void Set(string key, bool value) => Write(FilePath, key, value.ToString());
+        public static void Set(string key, int value) => Write(FilePath, key, value.ToString(CultureInfo.InvariantCulture));
+        public static void Set(string key, DateTime value) => Write(FilePath, key, value.ToBinary().ToString(CultureInfo.InvariantCulture));
     }
 
     public static class DeviceDisplay

@@ -15,6 +15,7 @@ namespace BelleRia.Tests
                 Assert.StartsWith("== MainPage", first.TrimStart());
                 Assert.Contains("*Training [icn_tabbar_active_training.png]", After(first, "wait 2"));
                 Assert.Contains("== MainPage", After(first, "tap Log out"));
+                Assert.DoesNotContain("secret1", phone.StoredPreferences);
 
                 phone.Run("pick PickerLanguages English", "type EmailEntry owner@mail.com", "type PasswordEntry secret1", "tap loginButton", "wait 2");
                 string skipped = phone.Run("show");
@@ -84,7 +85,7 @@ namespace BelleRia.Tests
                     "tap agreeButton", "tap agreeButton", "wait 1.5",
                     "type UserNameEntry Me", "type PPPNumberEntry 012", "type DigicardNumberFrontEntry 11111111111111111", "type DigicardNumberBackEntry 111", "tap submitButton",
                     "type DigicardNumberFrontEntry 99998888777766665", "type DigicardNumberBackEntry 555", "type PPPNumberEntry 13", "tap submitButton",
-                    "type PPPNumberEntry 12", "tap submitButton", "wait 2");
+                    "type PPPNumberEntry 12", "type HeightEntry 180", "type WeightEntry 75", "tap submitButton", "wait 2");
                 Assert.Contains("alert: Email in use", After(output, "tap signUpButton"));
                 Assert.Contains("alert: Weak password", After(output, "type PasswordEntry short"));
                 Assert.Contains("alert: Passwords differ", After(output, "type ConfirmPasswordEntry secret3"));
@@ -93,10 +94,12 @@ namespace BelleRia.Tests
                 Assert.Contains("entry EmailAddressEntry \"me@mail.com\" (disabled)", After(output, "wait 1.5"));
                 Assert.Contains("alert: Invalid digicard", After(output, "type DigicardNumberBackEntry 111"));
                 Assert.Contains("alert: Invalid PPP number", After(output, "type PPPNumberEntry 13"));
-                Assert.Contains("alert: Welcome", After(output, "type PPPNumberEntry 12"));
+                Assert.Contains("alert: Welcome", After(output, "type WeightEntry 75"));
                 Assert.Contains("== MainTabbedPage", output.Substring(output.LastIndexOf("> wait 2")));
                 Assert.Contains("customer: {\"email\":\"me@mail.com\",\"name\":\"Me\"", phone.BackendOutput);
                 Assert.Contains("me@mail.com", phone.Read("digicards/99998888777766665555"));
+                Assert.Contains("\"Height\":180,\"Weight\":75", phone.Read("users"));
+                Assert.DoesNotContain("secret2", phone.StoredPreferences);
 
                 string again = phone.Run("tab Profile");
                 Assert.Contains("button familyInviteButton", After(again, "tab Profile"));
@@ -129,13 +132,15 @@ namespace BelleRia.Tests
             using (var phone = new Phone())
             {
                 string output = phone.Run(phone.Owner().Concat(new[] { "tab Profile", "type Height 1.8", "unfocus Height",
-                    "type Height 180", "unfocus Height", "type Weight 81", "unfocus Weight", "tap Terms and conditions" }).ToArray());
+                    "type Height 40000", "unfocus Height", "type Height 180", "unfocus Height", "type Weight 81", "unfocus Weight", "tap Terms and conditions" }).ToArray());
                 string profile = After(output, "tab Profile");
                 Assert.Contains("*Profile [icn_tabbar_active_settings.png]", profile);
                 Assert.Contains("entry UserName \"Owner\"", profile);
                 Assert.Contains("entry Height \"175\"", profile);
                 Assert.Contains("label versionLabel \"Version 3.6.1\"", profile);
                 Assert.Contains("alert: Invalid height", After(output, "type Height 1.8"));
+                Assert.Contains("alert: Invalid height", After(output, "type Height 40000"));
+                Assert.DoesNotContain("crash:", output);
                 Assert.Contains("entry BMI \"25", After(output, "type Weight 81"));
                 Assert.Contains("\"Height\":180", phone.Read("users/" + phone.Read("users").Split('"')[1]));
                 Assert.DoesNotContain("agreeButton", After(output, "tap Terms and conditions"));
@@ -155,6 +160,7 @@ namespace BelleRia.Tests
                 Assert.Contains("mail: to one@mail.com", phone.BackendOutput);
                 Assert.Contains("alert: Too many users", After(output, "type EmailAddressEntry three@mail.com"));
                 Assert.DoesNotContain("mail: to three@mail.com", phone.BackendOutput);
+                Assert.Equal(4, phone.BackendOutput.Split("sign-in: owner@mail.com").Length - 1);
             }
         }
     }

@@ -77,7 +77,7 @@ namespace BelleRia.Tests
                 machine.Start();
 
                 phone.Run(phone.Owner().Concat(new[] { "tab Remote", "slide timeSlider 6", "tap btn_player_start_normal.png", "wait 1",
-                    "tap btn_settings_low_high_low_active_high_deactive.png", "wait 1", "tap btn_player_stop_normal.png", "wait 2.5" }).ToArray());
+                    "tap btn_settings_low_high_low_active_high_deactive.png", "wait 1", "tap btn_player_start_normal.png", "wait 2", "tap btn_player_stop_normal.png", "wait 2.5" }).ToArray());
 
                 List<(DateTime time, byte[] data)> control;
                 lock (datagrams) control = datagrams.Where(d => d.data.Length == 29).ToList();
@@ -89,6 +89,10 @@ namespace BelleRia.Tests
                 Assert.All(control, d => Assert.Equal(d.data.Skip(19).Take(9).Aggregate((a, b) => (byte)(a ^ b)), d.data[28]));
                 Assert.Contains(control, d => d.data[20] == 1 && d.data[22] == 0);
                 Assert.True(DateTime.UtcNow - control.Last().time > TimeSpan.FromSeconds(1.5), "datagrams went on after stop");
+                // A second start leaves one sending loop: updates keep their 0.9 s pace.
+                Assert.Equal(2, control.Count(d => d.data[20] == 0));
+                Assert.All(control.Skip(1).Zip(control, (d, before) => (d, before)).Where(p => p.d.data[20] == 1 && p.before.data[20] == 1),
+                    p => Assert.True(p.d.time - p.before.time > TimeSpan.FromSeconds(0.6), "two loops sending"));
             }
         }
     }

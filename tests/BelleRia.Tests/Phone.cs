@@ -40,6 +40,9 @@ namespace BelleRia.Tests
 
         public string BackendOutput { get { lock (backendOutput) return backendOutput.ToString(); } }
 
+        /// <summary>The app's preferences file as the phone keeps it.</summary>
+        public string StoredPreferences => File.ReadAllText(preferences);
+
         /// <summary>Runs the phone on the script and returns what its screen printed.</summary>
         public string Run(params string[] commands)
         {
@@ -180,7 +183,8 @@ namespace BelleRia.Tests
             {
                 try { process.Kill(); } catch (InvalidOperationException) { }
             }
-            File.Delete(preferences);
+            foreach (string file in new[] { "", ".secure", ".keystore" })
+                File.Delete(preferences + file);
         }
     }
 }

@@ -83,6 +83,7 @@ namespace BelleRia.Tests
                     "wait 5.5", "tap btn_training_player_stop_normal.png");
                 Assert.Contains("label timer \"", After(output, "wait 6"));
                 Assert.Contains("== VideoPlayerPage \"Modified swing rehearsal\"", After(output, "tap btn_training_player_back_normal.png"));
+                Assert.DoesNotContain("orientation: Portrait", After(output, "tap btn_training_player_back_normal.png"));
                 Assert.Contains("== VideoPlayerPage \"3D hip mobility, right\"", After(output, "wait 11"));
                 Assert.Contains("== TrainingPage", After(output, "tap btn_training_player_stop_normal.png"));
             }

@@ -27,7 +27,7 @@ namespace BelleRia.Views
 
             if (Utils.ValidEmailFormat(emailAddress))
             {
-                var loginResponse = await App.firebaseHelper.SignIn(Preferences.Get("Email", null), Preferences.Get("Password", null));
+                var loginResponse = await App.firebaseHelper.SignIn(Preferences.Get("Email", null), await SecureStorage.GetAsync("Password"));
 
                 var response = await App.firebaseHelper.AttemptRegisterPppAndDigicard(Preferences.Get("Email", null), Preferences.Get("PPPNumber", null), Preferences.Get("DigicardNumber", null));
 

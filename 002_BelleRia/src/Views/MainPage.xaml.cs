@@ -168,7 +168,7 @@ namespace BelleRia.Views
                 LoadingSpinner.IsRunning = true;
 
                 Preferences.Set("Email", EmailEntry.Text);
-                Preferences.Set("Password", PasswordEntry.Text);
+                await SecureStorage.SetAsync("Password", PasswordEntry.Text);
 
                 // Firebase sign-in
                 string loginResponse = await App.firebaseHelper.SignIn(EmailEntry.Text, PasswordEntry.Text);

@@ -29,9 +29,9 @@ namespace BelleRia.Views
         /// Pushes the next sign-up page before removing this one, so the navigation stack is never
         /// left empty and Back from sign-up skips the policy.
         /// </summary>
-        private void OnOkButtonClicked(object sender, EventArgs e)
+        private async void OnOkButtonClicked(object sender, EventArgs e)
         {
-            Navigation.PushAsync(new SignUpPageTwo());
+            await Navigation.PushAsync(new SignUpPageTwo());
             Navigation.RemovePage(this);
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using BelleRia.Classes;
 using Xamarin.Essentials;
@@ -90,9 +91,9 @@ namespace BelleRia.Views
         private async void HeightUnfocused(object sender, FocusEventArgs e)
         {
 	        var entry = (Entry)sender;
-	        // Whitespace and signs fail this test. An empty text passes it vacuously and is saved
-	        // as 0.
-	        if (entry.Text.All(char.IsNumber))
+	        // Only digits that fit the stored Int16 pass; whitespace and signs fail. An empty text
+	        // passes and is saved as 0.
+	        if (entry.Text == "" || short.TryParse(entry.Text, NumberStyles.None, CultureInfo.InvariantCulture, out _))
             {
 		        SaveDetails();
 	        }
@@ -108,7 +109,7 @@ namespace BelleRia.Views
         private async void WeightUnfocused(object sender, FocusEventArgs e)
         {
 	        var entry = (Entry)sender;
-	        if (entry.Text.All(char.IsNumber))
+	        if (entry.Text == "" || short.TryParse(entry.Text, NumberStyles.None, CultureInfo.InvariantCulture, out _))
 	        {
 		        SaveDetails();
 	        }

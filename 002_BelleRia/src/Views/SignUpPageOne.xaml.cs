@@ -17,6 +17,7 @@ namespace BelleRia.Views
         private string confirmPassword;
         private const float TIMEOUT_LIMIT = 10f;
         private bool waitingForTimeout = false;
+        private int timeoutNumber;
 
         public SignUpPageOne()
         {
@@ -48,10 +49,6 @@ namespace BelleRia.Views
                 // This ensures the email is saved using lowercase characters - seems to save as proper noun otherwise
                 emailAddress = emailAddress.ToLower();
 
-                // Save login credentials to device to use for automatic logging in
-                Preferences.Set("Email", emailAddress);
-                Preferences.Set("Password", password);
-
                 // Attempt sign-up
                 String newUserResponse = await App.firebaseHelper.CreateNewLogin(emailAddress, password);
 
@@ -71,6 +68,9 @@ namespace BelleRia.Views
             switch (response)
             {
                 case "SUCCESS":
+                    // Save login credentials to device to use for automatic logging in
+                    Preferences.Set("Email", emailAddress);
+                    await SecureStorage.SetAsync("Password", password);
                     await Navigation.PushAsync(new TermsPage(displayAgreeButton: true));
                     Navigation.RemovePage(this);
                     break;
@@ -128,12 +128,13 @@ namespace BelleRia.Views
         private void WaitForTimeout()
         {
             waitingForTimeout = true;
+            int number = ++timeoutNumber;
 
             Task task = Task.Run(() =>
             {
                 var timePassed = 0f;
 
-                while (waitingForTimeout)
+                while (waitingForTimeout && number == timeoutNumber)
                 {
                     if (timePassed >= TIMEOUT_LIMIT)
                     {

@@ -28,6 +28,8 @@ namespace BelleRia.Views
         
         private bool waitingForTimeout;
         
+        private int timeoutNumber;
+        
         private string endpoint_staging = "https://api.staging.example/api/v1/app_customers";
         
         private string endpoint = System.Environment.GetEnvironmentVariable("BELLERIA_CUSTOMER_API_URL") ?? "https://api.example/api/v1/app_customers";
@@ -203,6 +205,10 @@ namespace BelleRia.Views
             // The date and sex have no checks. The pickers always hold a value.
             this.dateOfBirth = this.DateOfBirthEntry.Date;
             this.sex = this.SexPicker.SelectedIndex;
+            // Height and weight may be left empty; text that is not a number fitting the stored
+            // Int16 counts as 0.
+            this.height = short.TryParse(this.HeightEntry.Text, out short height) ? height : 0;
+            this.weight = short.TryParse(this.WeightEntry.Text, out short weight) ? weight : 0;
             return true;
         }
         
@@ -260,16 +266,17 @@ namespace BelleRia.Views
         /// <summary>
         /// Starts a background loop that polls waitingForTimeout every 100 ms and adds 0.1 to a
         /// float counter, so the alert fires after about 100 passes, roughly ten seconds. Setting
-        /// waitingForTimeout to false from elsewhere ends the loop within one 100 ms sleep without
-        /// raising the alert.
+        /// waitingForTimeout to false from elsewhere, or starting a newer loop, ends the loop
+        /// within one 100 ms sleep without raising the alert.
         /// </summary>
         private void WaitForTimeout()
         {
             waitingForTimeout = true;
+            int number = ++timeoutNumber;
             var task = System.Threading.Tasks.Task.Run(() =>
             {
                 var secsPassed = 0f;
-                while (this.waitingForTimeout)
+                while (this.waitingForTimeout && number == this.timeoutNumber)
                 {
                     // The loop clears the flag itself before alerting, so the alert is shown at
                     // most once per WaitForTimeout call.

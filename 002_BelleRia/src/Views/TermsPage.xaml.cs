@@ -20,9 +20,9 @@ namespace BelleRia.Views
             agreeButton.CornerRadius = Device.RuntimePlatform == Device.Android ? 25 : 22;
         }
 
-        void OnOkButtonClicked(object sender, EventArgs e)
+        async void OnOkButtonClicked(object sender, EventArgs e)
         {
-            Navigation.PushAsync(new PrivacyPolicyPage(true));
+            await Navigation.PushAsync(new PrivacyPolicyPage(true));
             // Runs after the push so the privacy page replaces this one on the stack; back from it
             // then skips the terms page.
             Navigation.RemovePage(this);

@@ -138,9 +138,8 @@ namespace BelleRia.Views
 
         void StartExerciseVideo(Exercise ex)
         {
-            // The default here is true, while OnItemTapped uses false, so a missing preference
-            // takes the signed-in path in this method.
-            if (Preferences.Get("LoggedIn", true))
+            // The default is false, as in OnItemTapped, so a missing preference takes the guest path.
+            if (Preferences.Get("LoggedIn", false))
             {
                 // Without a connected sensor the pairing page is shown first, holding the video
                 // page to open afterwards.

@@ -47,7 +47,8 @@ namespace BelleRia.Views
         {
             stopped = true;
 
-            continueAllowingLandscape = false;
+            // The previous video keeps landscape, as the next one does in StartNextVideo.
+            continueAllowingLandscape = true;
 
             await Navigation.PushAsync(new VideoPlayerPage(prevExercise));
             Navigation.RemovePage(this);
@@ -89,7 +90,9 @@ namespace BelleRia.Views
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                        StartNextVideo();
+                        // A stop, back or skip tapped before this runs has already left the page.
+                        if (!stopped)
+                            StartNextVideo();
                     });
                 }
             });
@@ -117,7 +120,7 @@ namespace BelleRia.Views
         {
             base.OnDisappearing();
 
-            // Stop and back leave this false, which returns the app to portrait.
+            // Stop leaves this false, which returns the app to portrait.
             if (!continueAllowingLandscape)
             {
                 //Show only Portrait

@@ -37,7 +37,7 @@ namespace BelleRia.Views
 
         void WebviewNavigating(object sender, WebNavigatingEventArgs e)
         {
-            LoadingSpinner.IsRunning = true;
+            LoadingSpinner.IsRunning = LoadingSpinner.IsVisible = true;
         }
 
         void WebviewNavigated(object sender, WebNavigatedEventArgs e)
