@@ -35,10 +35,7 @@ namespace Xamarin.Essentials
                     aes.Key = Key();
                     byte[] plain = Encoding.UTF8.GetBytes(value);
                     byte[] cipher = aes.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length);
-                    byte[] stored = new byte[aes.IV.Length + cipher.Length];
-                    aes.IV.CopyTo(stored, 0);
-                    cipher.CopyTo(stored, aes.IV.Length);
-                    Preferences.Write(ValuesPath, key, Convert.ToBase64String(stored));
+                    Preferences.Write(ValuesPath, key, Convert.ToBase64String(aes.IV.Concat(cipher).ToArray()));
                 }
             }
             return Task.CompletedTask;
