@@ -176,11 +176,11 @@ namespace BelleRia.Views
 	        // If either field is empty or non-numeric, the previous BMI text is left as is.
 	        if (Weight.Text != "" && Weight.Text.All(char.IsNumber) && Height.Text != "" && Height.Text.All(char.IsNumber))
 	        {
-		        var Weight1 = (float)Convert.ToDouble(Weight.Text);
+		        var weight = (float)Convert.ToDouble(Weight.Text);
 		        // Height is entered in centimetres; dividing by 100 gives metres. For example, 70
 		        // kg at 175 cm gives 70 / 1.75² ≈ 22.86.
-		        var Height1 = (float)Convert.ToDouble(Height.Text) / 100;
-		        BMI.Text = Weight1 != 0 && Height1 != 0 ? (Weight1 / (Height1 * Height1)).ToString() : "";
+		        var height = (float)Convert.ToDouble(Height.Text) / 100;
+		        BMI.Text = weight != 0 && height != 0 ? (weight / (height * height)).ToString() : "";
 	        }
         }
 

@@ -38,7 +38,7 @@ namespace BelleRia.Views
             running = false;
             amplitude = 0;
             frequency = 30;
-            time = 30;
+            time = timeMin;
 
             // Defaults give 30 s, shown as 0m30s, matching the label text in XAML.
             int min = time / 60;
@@ -103,7 +103,7 @@ namespace BelleRia.Views
             frequency = (int)((Slider)sender).Value;
 
             // Update slider
-            freqSlider.Value = (double)frequency;
+            freqSlider.Value = frequency;
 
             // Update label
             ResourceManager rm = BelleRia.Properties.Resources.ResourceManager;
@@ -120,15 +120,15 @@ namespace BelleRia.Views
         void OnTimeSliderValueChanged(object sender, ValueChangedEventArgs e)
         {
             // Make sure the value is an integer
-            int tempValue = (int)Math.Round(e.NewValue);
+            int stepIndex = (int)Math.Round(e.NewValue);
 
             // Update slider
-            timeSlider.Value = tempValue;
+            timeSlider.Value = stepIndex;
 
             ResourceManager rm = BelleRia.Properties.Resources.ResourceManager;
             // Slider position is a step index 0..34, so time = 30 + index * 15; index 34 gives 540
             // s (9m0s), index 0 gives 30 s, matching timeMin and timeMax.
-            time = timeMin + tempValue * timeStep;
+            time = timeMin + stepIndex * timeStep;
 
             // Update label
             int min = time / 60;

@@ -289,16 +289,16 @@ namespace BelleRia.Views
             // The page receives both the exercise defaults and the current values, so it can show
             // both.
             int initAmplitude = exercise.Amplitude == "low" ? 0 : 1;
-            int initFrequency = exercise.Frequency;
+            int frequency = exercise.Frequency;
             int amplitude = initAmplitude;
 
             if (SessionManager.instance.CustomSettings)
             {
-                initFrequency = SessionManager.instance.CustomFrequency;
+                frequency = SessionManager.instance.CustomFrequency;
                 amplitude = SessionManager.instance.CustomAmplitude;
             }
 
-            Navigation.PushAsync( new VideoRemotePage(initAmplitude, amplitude, exercise.Frequency, initFrequency) );
+            Navigation.PushAsync( new VideoRemotePage(initAmplitude, amplitude, exercise.Frequency, frequency) );
         }
 
         #endregion
