@@ -102,8 +102,7 @@ public class AndroidWifiCommunicator : IWifiCommunicator
 
             udpClient.Send(sendBytes, sendBytes.Length, ep);
 
-            byte[] dgram = new byte[32];
-            dgram = udpClient.Receive(ref ip_rep);
+            byte[] dgram = udpClient.Receive(ref ip_rep);
 
             // Only byte 20 of the reply is kept, stored as decimal text, and later turned back
             // into a byte with Convert.ToByte; a reply shorter than 21 bytes throws and is logged.
@@ -276,13 +275,11 @@ public class AndroidWifiCommunicator : IWifiCommunicator
         protocolPayload[7] = transmissionTimerLowerBits;
         protocolPayload[9] = Convert.ToByte(_pppNum);
 
-        byte[] data = protocolPayload;
-
         // The checksum is the XOR of payload bytes 1 through 9, skipping the leading 0xAA.
-        byte checksum = data[1];
+        byte checksum = protocolPayload[1];
 
-        for (int i = 2; i < data.Length; i++) {
-            checksum ^= data[i];
+        for (int i = 2; i < protocolPayload.Length; i++) {
+            checksum ^= protocolPayload[i];
         }
 
         // The 18-byte prefix is followed by the same 10 payload bytes at offsets 18 to 27 and the
@@ -303,8 +300,7 @@ public class AndroidWifiCommunicator : IWifiCommunicator
 
     private byte[] GetPppNumRequestDatagram () 
     {
-        byte [] arr =  {35, 115, 121, 110, 99, 42, 99, 104, 105, 110, 35, 44, 66, 48, 48, 49, 44, 7 , 0xAA, 254, 0x00, 0x00 , 0 , 0 , 254, 35};
-        return arr;
+        return new byte [] {35, 115, 121, 110, 99, 42, 99, 104, 105, 110, 35, 44, 66, 48, 48, 49, 44, 7 , 0xAA, 254, 0x00, 0x00 , 0 , 0 , 254, 35};
     }
 
 }

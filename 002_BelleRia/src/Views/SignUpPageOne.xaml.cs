@@ -130,7 +130,7 @@ namespace BelleRia.Views
             waitingForTimeout = true;
             int number = ++timeoutNumber;
 
-            Task task = Task.Run(() =>
+            Task.Run(() =>
             {
                 var timePassed = 0f;
 

@@ -74,8 +74,7 @@ namespace BelleRia.Views
             // The timer starts before validation and before the backend call, so the ten seconds
             // cover the whole submit, including CreateNewUser.
             this.WaitForTimeout();
-            bool validInput = ValidateFieldInput();
-            if (validInput)
+            if (ValidateFieldInput())
             {
                 Classes.UserInfo newUserInfo = new Classes.UserInfo
                 {
@@ -115,7 +114,7 @@ namespace BelleRia.Views
                     // registered.
                     Xamarin.Essentials.Preferences.Set("OriginalOwner", await App.firebaseHelper.IsOriginalDigicardOwner(this.emailAddress, this.digicardNumberFront + this.digicardNumberBack));
                     SaveDetailsToPreferences();
-                    string registerResult = await SendNewUserDetails(false);
+                    await SendNewUserDetails(false);
                     await this.Navigation.PushAsync(new MainTabbedPage());
                     break;
                 case "INVALID_DIGICARD":
@@ -160,14 +159,12 @@ namespace BelleRia.Views
                     birthday = this.dateOfBirth,
                     registration_date = System.DateTime.Today,
                 };
-                string myContent = Newtonsoft.Json.JsonConvert.SerializeObject(p);
-                byte[] buffer = System.Text.Encoding.UTF8.GetBytes(myContent);
+                byte[] buffer = System.Text.Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(p));
                 System.Net.Http.ByteArrayContent byteContent = new System.Net.Http.ByteArrayContent(buffer);
                 // The JSON is sent as UTF-8 bytes with an explicit application/json content type.
                 byteContent.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
                 System.Net.Http.HttpResponseMessage result = await client.PostAsync(this.endpoint, byteContent);
-                string responseString = await result.Content.ReadAsStringAsync();
-                return responseString;
+                return await result.Content.ReadAsStringAsync();
             }
         }
         
@@ -273,7 +270,7 @@ namespace BelleRia.Views
         {
             waitingForTimeout = true;
             int number = ++timeoutNumber;
-            var task = System.Threading.Tasks.Task.Run(() =>
+            System.Threading.Tasks.Task.Run(() =>
             {
                 var secsPassed = 0f;
                 while (this.waitingForTimeout && number == this.timeoutNumber)
@@ -308,8 +305,7 @@ namespace BelleRia.Views
         {
             // The order here defines the Country indexes that are saved and sent, with 0 meaning
             // none selected.
-            System.Collections.Generic.List<string> countries = new System.Collections.Generic.List<string>() { "None Selected", "Australia", "Japan", "New Zealand", "South Africa", "Sweden", "United Kingdom", "United States" };
-            return countries;
+            return new System.Collections.Generic.List<string>() { "None Selected", "Australia", "Japan", "New Zealand", "South Africa", "Sweden", "United Kingdom", "United States" };
         }
     }
 }

@@ -61,7 +61,7 @@ namespace BelleRia.Views
 
         private void TrackTransitionTime()
         {
-            // Seconds since the epoch as a double; the countdown runs against this wall clock, so
+            // Wall-clock seconds as a double; the countdown runs against this wall clock, so
             // the target is 10 seconds from page construction.
             currentTime = DateTime.UtcNow.Ticks / (double)TimeSpan.TicksPerSecond;
             targetTime = currentTime + 10;
