@@ -1,7 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using BelleRia.Classes;
+using Newtonsoft.Json;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
 namespace BelleRia.Views
 {
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class SignUpPageTwo : global::Xamarin.Forms.ContentPage
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class SignUpPageTwo : ContentPage
     {
         
         private string emailAddress;
@@ -16,7 +30,7 @@ namespace BelleRia.Views
         
         private string digicardNumberBack;
         
-        private System.DateTime dateOfBirth;
+        private DateTime dateOfBirth;
         
         private int sex;
         
@@ -32,7 +46,7 @@ namespace BelleRia.Views
         
         private string endpoint_staging = "https://api.staging.example/api/v1/app_customers";
         
-        private string endpoint = System.Environment.GetEnvironmentVariable("BELLERIA_CUSTOMER_API_URL") ?? "https://api.example/api/v1/app_customers";
+        private string endpoint = Environment.GetEnvironmentVariable("BELLERIA_CUSTOMER_API_URL") ?? "https://api.example/api/v1/app_customers";
         
         private string api_name = "Access-Token";
         
@@ -45,7 +59,7 @@ namespace BelleRia.Views
             this.InitializeComponent();
             // Reads the key "Email", while SaveDetailsToPreferences writes "EmailAddress". They
             // are separate entries.
-            this.EmailAddressEntry.Text = this.emailAddress = Xamarin.Essentials.Preferences.Get("Email", "");
+            this.EmailAddressEntry.Text = this.emailAddress = Preferences.Get("Email", "");
             this.PopulateDigicardAndPppInfo();
             string[] sex = new string[] {
                     Properties.Resources.Male,
@@ -53,21 +67,21 @@ namespace BelleRia.Views
                     Properties.Resources.Other,
                     Properties.Resources.Rather_not_say
                 };
-            System.Collections.Generic.List<string> country = this.GetCountry();
+            List<string> country = this.GetCountry();
             this.CountryPicker.ItemsSource = country;
             this.CountryPicker.SelectedIndex = 0;
             this.SexPicker.ItemsSource = sex;
             // Starts on the second entry of the sex list, not the first.
             this.SexPicker.SelectedIndex = 1;
-            if ((global::Xamarin.Forms.Device.RuntimePlatform == "Android"))
+            if (Device.RuntimePlatform == "Android")
             {
-                global::Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
+                NavigationPage.SetHasNavigationBar(this, false);
             }
             this.loadingSpinner.IsVisible = this.loadingSpinner.IsRunning = false;
-            this.submitButton.CornerRadius = Xamarin.Forms.Device.RuntimePlatform == "Android" ? 25 : 22;
+            this.submitButton.CornerRadius = Device.RuntimePlatform == "Android" ? 25 : 22;
         }
         
-        private async void OnSubmitButtonClicked(object sender, System.EventArgs e)
+        private async void OnSubmitButtonClicked(object sender, EventArgs e)
         {
             this.loadingSpinner.IsVisible = this.loadingSpinner.IsRunning = true;
             this.submitButton.IsVisible = false;
@@ -76,7 +90,7 @@ namespace BelleRia.Views
             this.WaitForTimeout();
             if (ValidateFieldInput())
             {
-                Classes.UserInfo newUserInfo = new Classes.UserInfo
+                UserInfo newUserInfo = new UserInfo
                 {
                     EmailAddress = this.emailAddress,
                     UserName = this.userName,
@@ -101,7 +115,7 @@ namespace BelleRia.Views
         
         private async void HandleNewUserResponse(string response)
         {
-            System.Diagnostics.Debug.WriteLine("New user response: " + response);
+            Debug.WriteLine("New user response: " + response);
             switch (response)
             {
                 case "SUCCESS":
@@ -109,10 +123,10 @@ namespace BelleRia.Views
                     // then the customer-service POST, and last the push to MainTabbedPage. The
                     // local details are already saved when the POST starts.
                     DisplayAlertOnMainThread(Properties.Resources.AccountCreationSuccessHeader, Properties.Resources.AccountCreationSuccessBody, Properties.Resources.OK);
-                    Xamarin.Essentials.Preferences.Set("LoggedIn", true);
+                    Preferences.Set("LoggedIn", true);
                     // Ownership is checked against the same joined front-and-back number that was
                     // registered.
-                    Xamarin.Essentials.Preferences.Set("OriginalOwner", await App.firebaseHelper.IsOriginalDigicardOwner(this.emailAddress, this.digicardNumberFront + this.digicardNumberBack));
+                    Preferences.Set("OriginalOwner", await App.firebaseHelper.IsOriginalDigicardOwner(this.emailAddress, this.digicardNumberFront + this.digicardNumberBack));
                     SaveDetailsToPreferences();
                     await SendNewUserDetails(false);
                     await this.Navigation.PushAsync(new MainTabbedPage());
@@ -139,9 +153,9 @@ namespace BelleRia.Views
             this.submitButton.IsEnabled = true;
         }
         
-        private async System.Threading.Tasks.Task<string> SendNewUserDetails(bool isUpdate)
+        private async Task<string> SendNewUserDetails(bool isUpdate)
         {
-            using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
+            using (HttpClient client = new HttpClient())
             {
                 // Always uses the production key and the production endpoint. The staging pair is
                 // not read here.
@@ -149,7 +163,7 @@ namespace BelleRia.Views
                 // Country and gender are sent as the picker display text looked up by the saved
                 // index, not as the index. The text comes from the Resources strings, so it
                 // follows the app's current language.
-                Classes.POSTInfo p = new Classes.POSTInfo
+                POSTInfo p = new POSTInfo
                 {
                     email = this.emailAddress,
                     name = this.userName,
@@ -157,13 +171,13 @@ namespace BelleRia.Views
                     app_name = "Golf+",
                     gender = SexPicker.Items[this.sex],
                     birthday = this.dateOfBirth,
-                    registration_date = System.DateTime.Today,
+                    registration_date = DateTime.Today,
                 };
-                byte[] buffer = System.Text.Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(p));
-                System.Net.Http.ByteArrayContent byteContent = new System.Net.Http.ByteArrayContent(buffer);
+                byte[] buffer = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(p));
+                ByteArrayContent byteContent = new ByteArrayContent(buffer);
                 // The JSON is sent as UTF-8 bytes with an explicit application/json content type.
-                byteContent.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-                System.Net.Http.HttpResponseMessage result = await client.PostAsync(this.endpoint, byteContent);
+                byteContent.Headers.ContentType = new MediaTypeHeaderValue("application/json");
+                HttpResponseMessage result = await client.PostAsync(this.endpoint, byteContent);
                 return await result.Content.ReadAsStringAsync();
             }
         }
@@ -172,7 +186,7 @@ namespace BelleRia.Views
         {
             // Whitespace is removed before the empty check, so input made only of spaces counts as
             // empty. Each check stops at the first failure and shows only that one alert.
-            this.userName = Classes.Utils.RemoveWhiteSpace(this.UserNameEntry.Text);
+            this.userName = Utils.RemoveWhiteSpace(this.UserNameEntry.Text);
             if (string.IsNullOrEmpty(this.userName))
             {
                 DisplayAlertOnMainThread(Properties.Resources.InvalidUsernameHeader, Properties.Resources.InvalidUsernameBody, Properties.Resources.OK);
@@ -181,19 +195,19 @@ namespace BelleRia.Views
             // Only the index is kept. Index 0 is "None Selected" in GetCountry, and no check is
             // applied to it here.
             this.country = this.CountryPicker.SelectedIndex;
-            this.pppNumber = Classes.Utils.RemoveWhiteSpace(this.PPPNumberEntry.Text);
+            this.pppNumber = Utils.RemoveWhiteSpace(this.PPPNumberEntry.Text);
             if (string.IsNullOrEmpty(this.pppNumber))
             {
                 DisplayAlertOnMainThread(Properties.Resources.InvalidPPPNumberHeader, Properties.Resources.InvalidPPPNumberBody, Properties.Resources.OK);
                 return false;
             }
-            this.digicardNumberFront = Classes.Utils.RemoveWhiteSpace(this.DigicardNumberFrontEntry.Text);
+            this.digicardNumberFront = Utils.RemoveWhiteSpace(this.DigicardNumberFrontEntry.Text);
             if (string.IsNullOrEmpty(this.digicardNumberFront))
             {
                 DisplayAlertOnMainThread(Properties.Resources.InvalidDigicardHeader, Properties.Resources.InvalidDigicardBody, Properties.Resources.OK);
                 return false;
             }
-            this.digicardNumberBack = Classes.Utils.RemoveWhiteSpace(this.DigicardNumberBackEntry.Text);
+            this.digicardNumberBack = Utils.RemoveWhiteSpace(this.DigicardNumberBackEntry.Text);
             if (string.IsNullOrEmpty(this.digicardNumberBack))
             {
                 DisplayAlertOnMainThread(Properties.Resources.InvalidDigicardHeader, Properties.Resources.InvalidDigicardBody, Properties.Resources.OK);
@@ -213,7 +227,7 @@ namespace BelleRia.Views
         {
             // DisplayAlert must run on the UI thread. This lets callers on any thread, including
             // the timeout loop, raise alerts without awaiting them.
-            Xamarin.Forms.Device.BeginInvokeOnMainThread(async () =>
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 await this.DisplayAlert(heading, body, button);
             });
@@ -221,19 +235,19 @@ namespace BelleRia.Views
         
         private void SaveDetailsToPreferences()
         {
-            Xamarin.Essentials.Preferences.Set("EmailAddress", this.emailAddress);
-            Xamarin.Essentials.Preferences.Set("UserName", this.userName);
+            Preferences.Set("EmailAddress", this.emailAddress);
+            Preferences.Set("UserName", this.userName);
             // Stores picker indexes, not text, so the order of GetCountry and the sex array must
             // stay fixed for saved values to keep their meaning.
-            Xamarin.Essentials.Preferences.Set("Country", this.CountryPicker.SelectedIndex);
-            Xamarin.Essentials.Preferences.Set("PPPNumber", this.pppNumber);
-            Xamarin.Essentials.Preferences.Set("DigicardNumber", this.digicardNumberFront + this.digicardNumberBack);
-            Xamarin.Essentials.Preferences.Set("DateOfBirth", this.dateOfBirth);
-            Xamarin.Essentials.Preferences.Set("Sex", this.SexPicker.SelectedIndex);
+            Preferences.Set("Country", this.CountryPicker.SelectedIndex);
+            Preferences.Set("PPPNumber", this.pppNumber);
+            Preferences.Set("DigicardNumber", this.digicardNumberFront + this.digicardNumberBack);
+            Preferences.Set("DateOfBirth", this.dateOfBirth);
+            Preferences.Set("Sex", this.SexPicker.SelectedIndex);
             // Convert.ToInt16 throws an OverflowException for values outside -32768 to 32767. The
             // result is widened back to int before it is stored.
-            Xamarin.Essentials.Preferences.Set("Height", (int)System.Convert.ToInt16(this.height));
-            Xamarin.Essentials.Preferences.Set("Weight", (int)System.Convert.ToInt16(this.weight));
+            Preferences.Set("Height", (int)Convert.ToInt16(this.height));
+            Preferences.Set("Weight", (int)Convert.ToInt16(this.weight));
         }
         
         private async void PopulateDigicardAndPppInfo()
@@ -270,7 +284,7 @@ namespace BelleRia.Views
         {
             waitingForTimeout = true;
             int number = ++timeoutNumber;
-            System.Threading.Tasks.Task.Run(() =>
+            Task.Run(() =>
             {
                 var secsPassed = 0f;
                 while (this.waitingForTimeout && number == this.timeoutNumber)
@@ -284,7 +298,7 @@ namespace BelleRia.Views
                         return;
                     }
                     secsPassed += 0.1f;
-                    System.Threading.Thread.Sleep(100);
+                    Thread.Sleep(100);
                 }
             });
         }
@@ -294,18 +308,18 @@ namespace BelleRia.Views
             DisplayAlertOnMainThread("Timed Out", Properties.Resources.SomethingWentWrongBody, Properties.Resources.OK);
             // The spinner and button belong to the UI thread, and this runs on the pool thread of
             // the timeout loop, so the changes are marshalled back.
-            Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
+            Device.BeginInvokeOnMainThread(() =>
             {
                 this.loadingSpinner.IsVisible = this.loadingSpinner.IsRunning = false;
                 this.submitButton.IsVisible = true;
             });
         }
         
-        public System.Collections.Generic.List<string> GetCountry()
+        public List<string> GetCountry()
         {
             // The order here defines the Country indexes that are saved and sent, with 0 meaning
             // none selected.
-            return new System.Collections.Generic.List<string>() { "None Selected", "Australia", "Japan", "New Zealand", "South Africa", "Sweden", "United Kingdom", "United States" };
+            return new List<string>() { "None Selected", "Australia", "Japan", "New Zealand", "South Africa", "Sweden", "United Kingdom", "United States" };
         }
     }
 }
