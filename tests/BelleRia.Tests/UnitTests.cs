@@ -71,7 +71,7 @@ namespace BelleRia.Tests
         [Fact]
         public void ExpansionProviderServesEachVideoOfTheTrainingData()
         {
-            string json = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "..", "002_BelleRia", "src", "TrainingData", "golf_movement_list.json"));
+            string json = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "..", "BelleRia", "TrainingData", "golf_movement_list.json"));
             var resolver = Application.Context.ContentResolver;
             foreach (Exercise exercise in JsonConvert.DeserializeObject<Exercise[]>(json))
                 foreach (string file in new[] { exercise.FileNameMale, exercise.FileNameFemale })
