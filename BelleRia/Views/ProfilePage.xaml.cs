@@ -91,9 +91,7 @@ namespace BelleRia.Views
         private async void HeightUnfocused(object sender, FocusEventArgs e)
         {
 	        var entry = (Entry)sender;
-	        // Only digits that fit the stored Int16 pass; whitespace and signs fail. An empty text
-	        // passes and is saved as 0.
-	        if (entry.Text == "" || short.TryParse(entry.Text, NumberStyles.None, CultureInfo.InvariantCulture, out _))
+	        if (FitsStoredSize(entry.Text))
             {
 		        SaveDetails();
 	        }
@@ -109,7 +107,7 @@ namespace BelleRia.Views
         private async void WeightUnfocused(object sender, FocusEventArgs e)
         {
 	        var entry = (Entry)sender;
-	        if (entry.Text == "" || short.TryParse(entry.Text, NumberStyles.None, CultureInfo.InvariantCulture, out _))
+	        if (FitsStoredSize(entry.Text))
 	        {
 		        SaveDetails();
 	        }
@@ -118,6 +116,15 @@ namespace BelleRia.Views
 				entry.Text = "";
 		        await DisplayAlert(Properties.Resources.InvalidWeightHeader, Properties.Resources.InvalidWeightBody, Properties.Resources.OK);
 	        }
+        }
+
+        /// <summary>
+        /// Only digits that fit the stored Int16 pass; whitespace and signs fail. An empty text
+        /// passes and is saved as 0.
+        /// </summary>
+        private static bool FitsStoredSize(string text)
+        {
+            return text == "" || short.TryParse(text, NumberStyles.None, CultureInfo.InvariantCulture, out _);
         }
 
         private void SexSelectIndexChanged(object sender, EventArgs e)
